@@ -202,8 +202,9 @@ public class TitleSequenceManager : MonoBehaviour
 
 		openingCreditsText.text = textmanager.GetText(charsProperties[i].titString).ToUpper()
 			+ "\n<size=+18><b>" + charsProperties[i].titName + "</b></size>";
-		// Text entries use "<br>" for line breaks; TextMesh Pro is given real newlines instead.
-		openingCreditsText.text = openingCreditsText.text.Replace("<br>", "\n");
+		// Text entries use "<br>" for line breaks, upper-cased above; TextMesh Pro is given real
+		// newlines instead.
+		openingCreditsText.text = openingCreditsText.text.Replace("<BR>", "\n");
 		float posY = textPosY;
         Vector3 textPos = openingCreditsText.rectTransform.position;
         textPos.y = posY;
