@@ -14,6 +14,9 @@ using UnityEngine.UI;
 public static class Program
 {
 	static HashSet<CanvasGroup> shown = new HashSet<CanvasGroup>();
+	static string credit;
+	static Texture2D card;
+	static double volume = -1;
 
 	public static void Main()
 	{
@@ -31,9 +34,6 @@ public static class Program
 	/// </summary>
 	static void Run(TitleSequenceManager titles)
 	{
-		string credit = null;
-		Texture2D card = null;
-		float volume = -1;
 		while (SceneManager.requested == null)
 		{
 			while (!Console.IsInputRedirected && Console.KeyAvailable)
@@ -55,15 +55,7 @@ public static class Program
 					PrintScreen(go);
 			}
 			if (titles != null)
-			{
-				if (titles.openingCreditsText.text != credit && (credit = titles.openingCreditsText.text) != "")
-					Console.WriteLine("Credit: " + Regex.Replace(credit, "<.*?>", "").Replace("\n", " / ") + " (font " + titles.openingCreditsText.font.name + ")");
-				if (titles.currentAnim != null && titles.currentAnim.maskTexture != card)
-					Console.WriteLine("Card " + (card = titles.currentAnim.maskTexture).name + " at x " + titles.currentChar.transform.position.x);
-				float v;
-				if (titles.openingTheme.parameters.TryGetValue("volume", out v) && Math.Round(v * 4) / 4 != volume)
-					Console.WriteLine("Music from " + titles.openingTheme.timelinePosition + " ms, volume " + (volume = (float)Math.Round(v * 4) / 4));
-			}
+				PrintTitles(titles);
 			Thread.Sleep(33);
 		}
 		Console.WriteLine("Scene asked for: " + SceneManager.requested);
@@ -80,6 +72,28 @@ public static class Program
 				Console.WriteLine("  " + text.text);
 			if (c is Image image)
 				Console.WriteLine("  [" + image.sprite.name + "]");
+		}
+	}
+
+	/// <summary>
+	/// Prints each new credit text, title card and quarter step of the music's volume.
+	/// </summary>
+	static void PrintTitles(TitleSequenceManager titles)
+	{
+		string text = titles.openingCreditsText.text;
+		if (text != credit && text != "")
+			Console.WriteLine("Credit: " + Regex.Replace(text, "<.*?>", "").Replace("\n", " / ") + " (font " + titles.openingCreditsText.font.name + ")");
+		credit = text;
+		if (titles.currentAnim != null && titles.currentAnim.maskTexture != card)
+		{
+			card = titles.currentAnim.maskTexture;
+			Console.WriteLine("Card " + card.name + " at x " + titles.currentChar.transform.position.x);
+		}
+		float v;
+		if (titles.openingTheme.parameters.TryGetValue("volume", out v) && Math.Round(v * 4) / 4 != volume)
+		{
+			volume = Math.Round(v * 4) / 4;
+			Console.WriteLine("Music from " + titles.openingTheme.timelinePosition + " ms, volume " + volume);
 		}
 	}
 }

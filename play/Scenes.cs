@@ -78,7 +78,7 @@ public static class Scenes
 		titles.openingCreditsText.font = new TMP_FontAsset { name = "GameFont" };
 		titles.openingCreditsText.gameObject.AddComponent<ChangeFont>().arialFont = new TMP_FontAsset { name = "Arial" };
 		titles.fadeOut = Add<FadeInOut>("Fade");
-		titles.fadeOut.fadeCanvasGroup = Screen("Black");
+		titles.fadeOut.fadeCanvasGroup = Screen("FadeToBlack");
 		titles.fadeOut.fadeTime = 3;
 
 		// Ten named characters, then two centred logo entries.
