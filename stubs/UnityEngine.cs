@@ -145,7 +145,10 @@ namespace UnityEngine
 			if (Time.time < resumeAt || (waitingFor is Coroutine other && !other.done))
 				return true;
 			if (!routine.MoveNext())
-				return !(done = true);
+			{
+				done = true;
+				return false;
+			}
 			waitingFor = routine.Current;
 			if (waitingFor is WaitForSeconds wait)
 				resumeAt = Time.time + wait.seconds;
