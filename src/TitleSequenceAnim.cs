@@ -219,8 +219,7 @@ public class TitleSequenceManager : MonoBehaviour
 		while ( t < currentAnim.duration)
 		{
 			t += Time.deltaTime;
-			if (t < charFadeTime)
-				mainColor.a = t / charFadeTime;
+			mainColor.a = Mathf.Lerp(0, 1, t / charFadeTime);
 			// Each frame the text scrolls down by textVertScrollSpeed units per second from its
 			// reset position.
 			float scrollVal = openingCreditsText.rectTransform.position.y - Time.deltaTime * textVertScrollSpeed;
@@ -253,8 +252,7 @@ public class TitleSequenceManager : MonoBehaviour
 		while (t < currentAnim.duration)
 		{
 			t += Time.deltaTime;
-			if(t < charFadeTime)
-				mainColor.a = t / charFadeTime * BGfade;
+			mainColor.a = Mathf.Lerp(0, BGfade, t / charFadeTime);
 			offset += Time.deltaTime / 100;
 			BG.material.SetTextureOffset("_MainTex", new Vector2(offset, 0));
 			if (t > currentAnim.duration - charFadeTime)

@@ -111,9 +111,9 @@ public class splash : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		// Any press outside loading skips straight to loading, including on the error and stop
-		// screens, where it starts a fresh load.
-		if (m_startStatus != StartStatus.loading)
+		// Any press outside loading skips straight to loading, except on the error and stop
+		// screens, which take the cross button below.
+		if (m_startStatus != StartStatus.loading && m_startStatus != StartStatus.load_error && m_startStatus != StartStatus.load_stop)
 		if (linkToControllerManager.PressedCrossButton() || Input.GetMouseButtonDown(0) ) {
 			time = 0;
 			m_startStatus = StartStatus.loading;

@@ -56,8 +56,7 @@ public class titleSeqAnimation: MonoBehaviour
 		while(t < duration)
 		{
 			t += Time.deltaTime;
-			if (t < fadeTime)
-				mainColor.a = t / fadeTime;
+			mainColor.a = Mathf.Lerp(0, 1, t / fadeTime);
 			// Scale and offset grow at a rate set by 100 minus bgOffsetSpeed; 50 gives 1/50 per
 			// second, and 100 would divide by zero.
 			transform.localScale = transform.localScale * (1 + Time.deltaTime / (100-bgOffsetSpeed));

@@ -122,6 +122,7 @@ public class JobTests : IDisposable
 
 		Press("Cross");
 		Assert.Equal(StartStatus.loading, s.m_startStatus);
+		Assert.True(s.loadErrorCanvasGroup.alpha < 1);
 		RunUntil(() => s.m_startStatus == StartStatus.load_error);
 		Assert.Equal(saveMgrMode.loadError, Engine.objects[0].GetComponent<SaveManager>().saveMode);
 
@@ -132,7 +133,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void ASaveThatCannotBeWrittenShowsTheLoadStopScreen()
+	public void ASaveThatCannotBeWrittenShowsTheLoadStopScreenWhereCrossSavesAgain()
 	{
 		// A folder where the save file goes: there is no save, and none can be written.
 		Directory.CreateDirectory(SaveFile);
@@ -144,6 +145,13 @@ public class JobTests : IDisposable
 		Assert.Equal("Save again", s.saveLoadStopText.text);
 		Assert.Equal("Cross", s.crossLoadStopImage.sprite.name);
 		Assert.Null(SceneManager.requested);
+
+		// Space is freed; cross saves again.
+		Directory.Delete(SaveFile);
+		Press("Cross");
+		Assert.True(s.loadStopCanvasGroup.alpha < 1);
+		RunUntil(() => SceneManager.requested != null);
+		Assert.True(File.Exists(SaveFile));
 	}
 
 	[Fact]
