@@ -116,7 +116,7 @@ public class TitleSequenceManager : MonoBehaviour
 	public IEnumerator DoTitleSequence()
 	{
 		yield return new WaitForSeconds(waitTime);
-		currentChar = Instantiate(character, new Vector3(charPositionX, 0 , 0), Quaternion.identity) as GameObject;
+		currentChar = Instantiate(character, new Vector3(charPositionX, 0 , 0), Quaternion.identity);
 		currentAnim = currentChar.GetComponent<titleSeqAnimation>();
 
 		float savePauseTime = pauseTime;

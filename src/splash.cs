@@ -80,8 +80,8 @@ public class splash : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		// Needs a scene object named "LanleLiaManager" carrying both managers and the IconManager.
-		linkToControllerManager = GameObject.Find("LanleLiaManager").GetComponent(typeof(LanleLia.Controller.ControllerManager)) as LanleLia.Controller.ControllerManager;
-		linkToSaveManager = GameObject.Find("LanleLiaManager").GetComponent(typeof(LanleLia.Save.SaveManager)) as LanleLia.Save.SaveManager;
+		linkToControllerManager = GameObject.Find("LanleLiaManager").GetComponent<LanleLia.Controller.ControllerManager>();
+		linkToSaveManager = GameObject.Find("LanleLiaManager").GetComponent<LanleLia.Save.SaveManager>();
 	
 		textManager = TextManager.GetInstance();
 		
@@ -99,9 +99,9 @@ public class splash : MonoBehaviour {
 		pressText.text = textManager.GetText("Press");
 		toStartText.text = textManager.GetText("ToStart");
 		
-		crossLoadErrorImage.sprite = (GameObject.Find("LanleLiaManager").GetComponent(typeof(IconManager)) as IconManager).GetIcon("Cross");
-		circleLoadErrorImage.sprite = (GameObject.Find("LanleLiaManager").GetComponent(typeof(IconManager)) as IconManager).GetIcon("Circle");
-		crossLoadStopImage.sprite = (GameObject.Find("LanleLiaManager").GetComponent(typeof(IconManager)) as IconManager).GetIcon("Cross");
+		crossLoadErrorImage.sprite = GameObject.Find("LanleLiaManager").GetComponent<IconManager>().GetIcon("Cross");
+		circleLoadErrorImage.sprite = GameObject.Find("LanleLiaManager").GetComponent<IconManager>().GetIcon("Circle");
+		crossLoadStopImage.sprite = GameObject.Find("LanleLiaManager").GetComponent<IconManager>().GetIcon("Cross");
 		
 		
 		// Only the disclaimer fades in here; the later screens are faded in by switchCanvas as

@@ -57,8 +57,7 @@ namespace UnityEngine
 			return component;
 		}
 
-		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
-		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+		public T GetComponent<T>() where T : Component => (T)components.Find(c => c is T);
 
 		/// <summary>This object's components of type T and those of every object whose parent chain reaches it.</summary>
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
