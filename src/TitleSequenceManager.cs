@@ -205,9 +205,8 @@ public class TitleSequenceManager : MonoBehaviour
 		// Text entries use "<br>" for line breaks, upper-cased above; TextMesh Pro is given real
 		// newlines instead.
 		openingCreditsText.text = openingCreditsText.text.Replace("<BR>", "\n");
-		float posY = textPosY;
         Vector3 textPos = openingCreditsText.rectTransform.position;
-        textPos.y = posY;
+        textPos.y = textPosY;
         openingCreditsText.rectTransform.position = textPos;
 
 		if (right)
@@ -223,9 +222,9 @@ public class TitleSequenceManager : MonoBehaviour
 			// Each frame the text scrolls down by textVertScrollSpeed units per second from its
 			// reset position.
 			float scrollVal = openingCreditsText.rectTransform.position.y - Time.deltaTime * textVertScrollSpeed;
-            Vector3 finalRect = openingCreditsText.rectTransform.position;
-			finalRect.y = scrollVal;
-			openingCreditsText.rectTransform.position = finalRect;
+            Vector3 scrolledPos = openingCreditsText.rectTransform.position;
+			scrolledPos.y = scrollVal;
+			openingCreditsText.rectTransform.position = scrolledPos;
 
 			// Fades out over the last charFadeTime seconds. With duration 1 and charFadeTime 1,
 			// fade-in and fade-out cover the whole time.
