@@ -261,15 +261,15 @@ public class TitleSequenceManager : MonoBehaviour
 		}
 	}
 
-	public IEnumerator FadeAudio(bool outF, float ffDuration)
+	public IEnumerator FadeAudio(bool fadingOut, float fadeDuration)
 	{
 		float t = 0;
-		while (t < ffDuration)
+		while (t < fadeDuration)
 		{
 			t += Time.deltaTime;
-			// Falls from 1 to 0 over ffDuration; it is inverted for a fade-in.
-			float fadeVal = (ffDuration - t) / ffDuration;
-			if (!outF)
+			// Falls from 1 to 0 over fadeDuration; it is inverted for a fade-in.
+			float fadeVal = (fadeDuration - t) / fadeDuration;
+			if (!fadingOut)
 				fadeVal = 1 - fadeVal;
 			if (t < finalFadeDuration)
 				openingTheme.SetParameter("volume", fadeVal);
