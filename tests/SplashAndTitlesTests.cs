@@ -11,13 +11,13 @@ using Xunit;
 /// The scenes as play/ builds them, run by the stand-in's frame step with a fixed frame time. One
 /// class, as the stand-in and the scripts keep static state.
 /// </summary>
-public class JobTests : IDisposable
+public class SplashAndTitlesTests : IDisposable
 {
 	const float frameTime = 0.05f;
 	readonly string saveFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 	string SaveFile => Path.Combine(saveFolder, "save.dat");
 
-	public JobTests()
+	public SplashAndTitlesTests()
 	{
 		Application.persistentDataPath = saveFolder;
 		Application.systemLanguage = SystemLanguage.English;
